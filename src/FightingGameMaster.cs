@@ -211,3 +211,5 @@ public class FightingGameMaster : MonoBehaviour {
         QTEButtonObj.StartShow(time);
     }
 }
+
+public enum FightMode { Start, WaitQTE, PlayerHit, EnemyHit }
