@@ -14,11 +14,11 @@ public class Fighter : MonoBehaviour {
         }
     }
     /// <summary>
-    /// HP exactly 0 does not count as dead; only a value below zero does.
+    /// No HP left, exactly 0 too, counts as dead.
     /// </summary>
     public bool IsDead {
         get {
-            return CurrentHP < 0;
+            return CurrentHP <= 0;
         }
     }
     

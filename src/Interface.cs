@@ -78,6 +78,7 @@ public static class Interface
     {
         Inited = true;
         BannerShow = GetBannerFromFile();
+        SetBundleFromFile();
         // Button size is one eighth of the shorter screen side, e.g. 80 px on a 640-px side.
         float min = Mathf.Min(Screen.width, Screen.height);
         _defaultButtonSizeX = min / 8;
@@ -279,9 +280,8 @@ public static class Interface
         GUI.DrawTexture(new Rect(centerRect.x + centerRect.width, centerRect.y, rightWidth, centerRect.height), rightPart);
         GUI.DrawTexture(centerRect, centerPart);
         ShadowLabel(centerRect, text);
-        // The click area covers the left part, the centre and a right part of 1.5 button widths,
-        // not rightWidth.
-        Rect invisible = new Rect(centerRect.x - defaultButtonSizeX * 1.5f, centerRect.y, centerRect.width + defaultButtonSizeX * 3, centerRect.height);
+        // The click area covers the left part, the centre and the right part.
+        Rect invisible = new Rect(centerRect.x - defaultButtonSizeX * 1.5f, centerRect.y, centerRect.width + defaultButtonSizeX * 1.5f + rightWidth, centerRect.height);
         return GUI.Button(invisible, String.Empty, defaultStyle);
     }
 
@@ -293,9 +293,9 @@ public static class Interface
         }
         foreach (Touch touch in Input.touches)
         {
-            // Touch y runs from the bottom and GUI y from the top, so the rect is flipped against
-            // FullScreen height.
-            if (touch.position.x >= rect.x && touch.position.x <= rect.x + rect.width && touch.position.y >= fullScreen.height - rect.y - rect.height && touch.position.y <= fullScreen.height - rect.y)
+            // Touch y runs from the screen's bottom and GUI y from the top, so the rect is flipped
+            // against the screen height.
+            if (touch.position.x >= rect.x && touch.position.x <= rect.x + rect.width && touch.position.y >= Screen.height - rect.y - rect.height && touch.position.y <= Screen.height - rect.y)
             {
                 return true;
             }

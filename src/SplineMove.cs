@@ -81,9 +81,8 @@ public class SplineMove : MonoBehaviour {
             {
                 for (int i = 0; i < spheres.Length; i++)
                 {
-                    // Spreads spheres over t from 0 to 1: with 40 spheres, step is 0.1/4 = 0.025.
-                    // Fewer than 10 spheres divides by zero.
-                    spheres[i].transform.position = curve.GetPoint(i * 0.1f / (spheres.Length / 10));
+                    // Spreads spheres over t from 0 to 1: with 40 spheres, step is 1/40 = 0.025.
+                    spheres[i].transform.position = curve.GetPoint(i / (float)spheres.Length);
                 }
             }
             if (target != null)
