@@ -105,8 +105,7 @@ public static class Example
             bool wasShown = master.QTEButtonObj.Show;
             if (wasShown && shownFor >= reaction - Step / 2)
             {
-                Rect button = GUI.Drawn.Last(d => d.Kind == "Button").Rect;
-                Host.Click = new Vector2(button.x + button.width / 2, button.y + button.height / 2);
+                ClickButton();
             }
             Host.Frame(Step);
             shownFor += Step;
@@ -133,6 +132,13 @@ public static class Example
         }
         PrintScreen();
         return master;
+    }
+
+    // Clicks the middle of the button that the last frame drew.
+    public static void ClickButton()
+    {
+        Rect button = GUI.Drawn.Last(d => d.Kind == "Button").Rect;
+        Host.Click = new Vector2(button.x + button.width / 2, button.y + button.height / 2);
     }
 
     static string Spot(Rect rect)

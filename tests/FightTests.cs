@@ -24,11 +24,9 @@ public static class Play
         }
     }
 
-    // Clicks the middle of the button that the last frame drew.
     public static void Tap()
     {
-        Rect button = GUI.Drawn.Last(d => d.Kind == "Button").Rect;
-        Host.Click = new Vector2(button.x + button.width / 2, button.y + button.height / 2);
+        Example.ClickButton();
         Host.Frame(0.02f);
     }
 }
