@@ -15,10 +15,13 @@ public class FadeIn : MonoBehaviour {
         {
             
             GUI.DrawTexture(Interface.FullScreen, black, ScaleMode.StretchToFill, true);
-            // The pixel is lerped from its own current colour each frame, so the fade speeds up;
-            // it draws for 3 s after load.
-            black.SetPixel(0, 0, Color.Lerp(black.GetPixel(0, 0), Color.clear, Time.timeSinceLevelLoad/2f));
-            black.Apply();
+            // The pixel is lerped from its own current colour each frame, at the repaint, so the
+            // fade speeds up; it draws for 3 s after load.
+            if (Event.current.type == EventType.Repaint)
+            {
+                black.SetPixel(0, 0, Color.Lerp(black.GetPixel(0, 0), Color.clear, Time.timeSinceLevelLoad/2f));
+                black.Apply();
+            }
         }
     }
 }

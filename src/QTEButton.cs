@@ -52,8 +52,12 @@ public class QTEButton : MonoBehaviour
     {
         if (Show)
         {
-            currentDisplayTime += Time.deltaTime;
-            currentTime += Time.deltaTime;
+            // OnGUI runs for every event of a frame; the frame's time counts once, at the repaint.
+            if (Event.current.type == EventType.Repaint)
+            {
+                currentDisplayTime += Time.deltaTime;
+                currentTime += Time.deltaTime;
+            }
 
 
             // Blinks faster over time: each toggle divides the blink interval by

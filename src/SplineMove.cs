@@ -42,6 +42,7 @@ public class SplineMove : MonoBehaviour {
         if (!displayPreview) { isPreviewEnabled = false; }
         else
         {
+            isPreviewEnabled = true;
             spheres = new GameObject[SpheresCount];
             for (int i = 0; i < SpheresCount; i++)
             {
@@ -69,6 +70,7 @@ public class SplineMove : MonoBehaviour {
         if ((start != null)&&(start.position != startPos))
         {
             startPos = start.position;
+            changeBezier();
         }
         if (targetPos != targetLastPosition)
         {

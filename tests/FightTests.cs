@@ -129,7 +129,9 @@ public class QTEButtonTests
         Play.Tap();
         Assert.True(button.Result && !button.Show);
         button.StartShow(0.1f);
-        Play.Frames(6);
+        Play.Frames(4);
+        Assert.True(button.Show);
+        Play.Frames(2);
         Assert.False(button.Result || button.Show);
     }
 

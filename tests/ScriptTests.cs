@@ -44,7 +44,9 @@ public class ScriptTests
         Host.Frame(0.02f);
         Texture2D black = (Texture2D)GUI.Drawn.Single().Image;
         Assert.True(GUI.Drawn.Single().Rect.width == Interface.FullScreen.width && black.GetPixel(0, 0).a > 0.9f);
-        Play.Frames(100);
+        Play.Frames(9);
+        Assert.True(black.GetPixel(0, 0).a > 0.5f);
+        Play.Frames(91);
         Assert.True(black.GetPixel(0, 0).a < 0.01f);
         Play.Frames(50);
         Assert.Empty(GUI.Drawn);
@@ -120,6 +122,11 @@ public class ScriptTests
         Assert.True(spots[0] == Vector3.zero && spots[4] == spline.curve.GetPoint(0.8f));
         spline.HidePreview();
         Assert.All(Host.Scene.Where(o => o.name == "Sphere(Clone)"), o => Assert.Equal(-9999, o.transform.position.x));
+        GameObject hand = new GameObject("Hand");
+        spline.start = hand.transform;
+        hand.transform.position = new Vector3(0, 2, 0);
+        Host.Frame(0.02f);
+        Assert.True(spline.curve.GetPoint(0) == hand.transform.position);
     }
 
     [Fact]

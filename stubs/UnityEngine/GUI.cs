@@ -45,20 +45,28 @@ namespace UnityEngine
         public static bool Button(Rect position, Texture image, GUIStyle style)
         {
             Record("Button", position, null, image, style);
-            return Host.Click.HasValue && position.Contains(Host.Click.Value);
+            return Event.current.type == EventType.Repaint && Host.Click.HasValue && position.Contains(Host.Click.Value);
         }
 
         public static bool Button(Rect position, string text, GUIStyle style)
         {
             Record("Button", position, text, null, style);
-            return Host.Click.HasValue && position.Contains(Host.Click.Value);
+            return Event.current.type == EventType.Repaint && Host.Click.HasValue && position.Contains(Host.Click.Value);
         }
 
         public static bool RepeatButton(Rect position, Texture image, GUIStyle style)
         {
             Record("RepeatButton", position, null, image, style);
-            return Host.Hold.HasValue && position.Contains(Host.Hold.Value);
+            return Event.current.type == EventType.Repaint && Host.Hold.HasValue && position.Contains(Host.Hold.Value);
         }
+    }
+
+    public enum EventType { Layout, Repaint }
+
+    public class Event
+    {
+        public static Event current = new Event();
+        public EventType type = EventType.Repaint;
     }
 
     public enum ScaleMode { StretchToFill }

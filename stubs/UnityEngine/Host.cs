@@ -42,6 +42,11 @@ namespace UnityEngine
             {
                 animation.Advance(deltaTime);
             }
+            // OnGUI runs once for each event of the frame: a layout pass, then the repaint that
+            // draws and answers the mouse.
+            Event.current.type = EventType.Layout;
+            Send("OnGUI");
+            Event.current.type = EventType.Repaint;
             GUI.Drawn.Clear();
             Send("OnGUI");
             Click = null;
