@@ -27,6 +27,12 @@ namespace UnityEngine
             Drawn.Add(new Drawing { Kind = kind, Rect = position, Text = text, Image = image, Style = style });
         }
 
+        // Only the repaint pass answers the mouse, so a click counts once a frame.
+        static bool Pressed(Rect position, Vector2? mouse)
+        {
+            return Event.current.type == EventType.Repaint && mouse.HasValue && position.Contains(mouse.Value);
+        }
+
         public static void DrawTexture(Rect position, Texture image)
         {
             Record("DrawTexture", position, null, image, null);
@@ -45,19 +51,19 @@ namespace UnityEngine
         public static bool Button(Rect position, Texture image, GUIStyle style)
         {
             Record("Button", position, null, image, style);
-            return Event.current.type == EventType.Repaint && Host.Click.HasValue && position.Contains(Host.Click.Value);
+            return Pressed(position, Host.Click);
         }
 
         public static bool Button(Rect position, string text, GUIStyle style)
         {
             Record("Button", position, text, null, style);
-            return Event.current.type == EventType.Repaint && Host.Click.HasValue && position.Contains(Host.Click.Value);
+            return Pressed(position, Host.Click);
         }
 
         public static bool RepeatButton(Rect position, Texture image, GUIStyle style)
         {
             Record("RepeatButton", position, null, image, style);
-            return Event.current.type == EventType.Repaint && Host.Hold.HasValue && position.Contains(Host.Hold.Value);
+            return Pressed(position, Host.Hold);
         }
     }
 
