@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using System.Xml.Schema;
 using System;
 
 public static class Interface
@@ -85,17 +84,17 @@ public static class Interface
         _defaultButtonSizeY = min / 8;
         if (BannerShow)
         {
-            _bannerSizeX = (float)(Screen.width);
+            _bannerSizeX = Screen.width;
             // Banner height scales with the short side: 640 gives 100 px.
-            _bannerSizeY = (float)(min * 50 / 320);
+            _bannerSizeY = min * 50 / 320;
             _bannerRect = new Rect(0, Screen.height - _bannerSizeY, _bannerSizeX, _bannerSizeY);
             // With a banner, FullScreen excludes the banner strip at the bottom.
-            fullScreen = new Rect(0, 0, (float)(Screen.width), (float)(Screen.height) - _bannerSizeY);
+            fullScreen = new Rect(0, 0, Screen.width, Screen.height - _bannerSizeY);
         }
         else
         {
 
-            fullScreen = new Rect(0, 0, (float)(Screen.width), (float)(Screen.height));
+            fullScreen = new Rect(0, 0, Screen.width, Screen.height);
         }
         // Styles are rebuilt before textures load; Reinit also clears and reloads all textures.
         InitStyles();
@@ -161,8 +160,7 @@ public static class Interface
     {
         try
         {
-            string path = "banner";
-            TextAsset asset = Resources.Load(path) as TextAsset;
+            TextAsset asset = Resources.Load("banner") as TextAsset;
             // A missing file or unparsable text falls back to no banner.
             return bool.Parse(asset.text);
         }
@@ -176,8 +174,7 @@ public static class Interface
     {
         try
         {
-            string path = "bundle";
-            TextAsset asset = Resources.Load(path) as TextAsset;
+            TextAsset asset = Resources.Load("bundle") as TextAsset;
             BundleID = asset.text;
         }
         catch
@@ -248,18 +245,15 @@ public static class Interface
     public static void ShadowLabel(Rect rect, string text, TextAnchor anchor)
     {
         Rect shadow = GetShadowRect(rect);
-        string txt = text;
         // Copies the style so changing alignment leaves the shared style unchanged.
         GUIStyle style = new GUIStyle(ShadowTextStyle);
         style.alignment = anchor;
-        GUI.Label(shadow, txt, style);
+        GUI.Label(shadow, text, style);
 
 
-        Rect main = rect;
-        string txtMain = text;
         style = new GUIStyle(TextStyle);
         style.alignment = anchor;
-        GUI.Label(main, txtMain, style);
+        GUI.Label(rect, text, style);
     }
 
     public static void ShadowLabel(Rect rect, string text)
