@@ -146,11 +146,11 @@ public class Bezier3
     public virtual Vector3 GetPoint(float t)
     {
         // Quadratic Bezier: (1-t)²a + 2t(1-t)b + t²c, giving a at t=0 and c at t=1.
-        float inverseT = 1 - t, doubleInverseT = inverseT * inverseT;
-        float doubleTInverseT = 2 * t * inverseT, doubleT = t * t;
+        float inverseT = 1 - t, inverseTSquared = inverseT * inverseT;
+        float twoTInverseT = 2 * t * inverseT, tSquared = t * t;
 
-        return new Vector3(a.x * doubleInverseT + b.x * doubleTInverseT + c.x * doubleT,
-                  a.y * doubleInverseT + b.y * doubleTInverseT + c.y * doubleT,
-                  a.z * doubleInverseT + b.z * doubleTInverseT + c.z * doubleT);
+        return new Vector3(a.x * inverseTSquared + b.x * twoTInverseT + c.x * tSquared,
+                  a.y * inverseTSquared + b.y * twoTInverseT + c.y * tSquared,
+                  a.z * inverseTSquared + b.z * twoTInverseT + c.z * tSquared);
     }
 }
