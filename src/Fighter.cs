@@ -65,7 +65,7 @@ public class Fighter : MonoBehaviour {
     /// <summary>
     /// Stores the clip now and plays it later from Update, after delay seconds.
     /// </summary>
-    public void StartDelayedBPlayed(string anim,float delay) {
+    public void StartDelayedPlayBTimed(string anim,float delay) {
         this.DelayTime = delay;
         this.anim = anim;
         delayed = true;

@@ -177,7 +177,7 @@ public class FightingGameMaster : MonoBehaviour {
         fighter.StartPlayBTimed(name);
     }
     void PlayDelayedAnim(Fighter fighter,string name,float delay){
-        fighter.StartDelayedBPlayed(name, delay);
+        fighter.StartDelayedPlayBTimed(name, delay);
     }
 
     void MakeHit(Fighter smasher,Fighter enemy) {
