@@ -167,8 +167,7 @@ public class FightingGameMaster : MonoBehaviour {
         // The chosen index is kept so GetBackAnim picks the matching reaction; Backs must be at
         // least as long as Attacks.
         CurrentAnim = n;
-        string str = Attacks[n].name;
-        return str;
+        return Attacks[n].name;
     }
     private string GetBackAnim(){
         return Backs[CurrentAnim].name;
