@@ -3,7 +3,7 @@ using UnityEngine;
 public class RotatorScript : MonoBehaviour {
     public bool BoundsCenterMode;
     public float Speed = 1;
-    public Vector3 RotateVector=new Vector3(0,1,0);
+    public Vector3 RotateVector=Vector3.up;
 	// Use this for initialization
 	void Start () {
 	    
